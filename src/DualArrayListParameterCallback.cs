@@ -1,0 +1,15 @@
+/*
+ * Declares a callback signature that receives two ArrayList instances, in order, and returns
+ * nothing.
+ */
+namespace QDC
+{
+	namespace Handlers
+	{
+		using System.Collections;
+		using System.Windows.Forms;
+		using System.Net.Sockets;
+		using ICSharpCode.SharpZipLib.Zip;
+		public delegate void DualArrayListParameterCallback(ArrayList o, ArrayList p);
+	} // end of namespace QDC.Handlers
+} // end of root namespace

@@ -1,0 +1,67 @@
+using System;
+using System.Text.RegularExpressions;
+
+namespace QDC.Parsing
+{
+	internal class Parsing
+	{
+	    public static string GetAddr( string host)
+		{
+			// first try to get its address
+			int semicolon = host.IndexOf(":");
+
+			// has port, so extract it
+			if(semicolon > 0)
+				host = host.Substring(0,semicolon);
+			//clearing the white spaces at front and end
+			host = Regex.Replace(host,@"\s+","");
+			return host;
+		}
+
+		public static int GetPort( string host)
+		{
+			// now let's see if the port is specified
+			string temp = null;
+			int port;
+			int semicolon = host.LastIndexOf(":");
+			if ( semicolon>0 && semicolon<host.Length-1 )
+			{
+				// has port, so extract it
+				temp = host.Substring(semicolon+1);
+
+				// remove whitespace
+				temp = Regex.Match(temp,@"\d+").Value;
+
+				port = Int32.Parse(temp);
+			}
+			else // no port was specified, so set to -1
+				port = -1;
+
+			return port;
+		}
+
+		public static bool IsWholeNumber(string num)
+		{
+			Regex NotWholeNum = null;
+			if(num.Length > 0)
+			{
+			NotWholeNum = new Regex(@"[^0-9]");
+			return !NotWholeNum.IsMatch(num);
+			}
+			else
+			{
+			return false;
+			}
+		}
+
+		public static string UnescapeXML( string s)
+		{
+				s = s.Replace("&lt;", "<");
+				s = s.Replace("&gt;", ">");
+				s = s.Replace("&amp;", "&");
+				s = s.Replace("&apos;", "'");
+				s = s.Replace("&quot;", "\"");
+				return s;
+		}
+	}
+}
