@@ -178,6 +178,7 @@ namespace QDC
 					//create the file Settings.xml
 					fs = File.Create(Application.StartupPath + "\\Settings\\Settings.xml");
 					fs.Close();
+					SaveClientSettings();
 				}
 			}//if the directory does'nt exists, create it
 			else
@@ -255,6 +256,7 @@ namespace QDC
 					//create a file on startup, if it isn't already created
 					fs = File.Create(Application.StartupPath + "\\Settings\\Settings.xml");
 					fs.Close();
+					SaveClientSettings();
 				}
 			}//if the directory does'nt exists, create it
 			else
@@ -430,6 +432,69 @@ namespace QDC
 			}
 
 		}//End VerifyFavoritesExists
+
+		public static void LoadFavorites()//load saved Favorite Hubs
+		{
+			System.Xml.XmlTextReader reader = null;
+			FavoriteHub hub;
+
+			reader = new XmlTextReader(Application.StartupPath + "\\Settings\\Favorites.xml");
+			reader.XmlResolver = null;
+			Favorites.Clear();
+
+			while(reader.Read())
+			{
+				//each hub is an element of Hubs, its fields are attributes
+				if(reader.NodeType == XmlNodeType.Element && reader.Name == "Hub")
+				{
+					hub = new FavoriteHub();
+					hub.HubName = reader.GetAttribute("Name");
+					hub.HubAddress = reader.GetAttribute("Address");
+					hub.HubDescription = reader.GetAttribute("Description");
+					hub.UserNick = reader.GetAttribute("Nick");
+					hub.UserPass = reader.GetAttribute("Password");
+					hub.AutoConnect = Convert.ToBoolean(reader.GetAttribute("AutoConnect"));
+					Favorites[hub.HubName] = hub;
+				}
+			}
+			reader.Close();
+
+		}//end LoadFavorites
+
+		public static void SaveFavorites()//save Favorite Hubs
+		{
+			System.Xml.XmlTextWriter writer = null;
+
+			writer = new XmlTextWriter(Application.StartupPath + "\\Settings\\Favorites.xml",null);
+			//set formatting and indentation to make look nice
+			writer.Formatting = System.Xml.Formatting.Indented;
+
+			writer.WriteStartDocument();
+			writer.WriteStartElement("Favorites");
+			writer.WriteStartElement("Hubs");
+
+			foreach(FavoriteHub hub in Favorites.Values)
+			{
+				writer.WriteStartElement("Hub");
+				writer.WriteAttributeString("Name", hub.HubName);
+				writer.WriteAttributeString("Address", hub.HubAddress);
+				writer.WriteAttributeString("Description", hub.HubDescription);
+				writer.WriteAttributeString("Nick", hub.UserNick);
+				writer.WriteAttributeString("Password", hub.UserPass);
+				writer.WriteAttributeString("AutoConnect", hub.AutoConnect.ToString());
+				writer.WriteEndElement();
+			}
+
+			//end Hubs and the root
+			writer.WriteEndElement();
+			writer.WriteEndElement();
+			writer.WriteEndDocument();
+
+			writer.Flush();
+			//close writer
+			writer.Close();
+
+		}//end SaveFavorites
 
 	}//end Global settings class
 

@@ -224,6 +224,7 @@ using System.Net.Sockets;
             this.lblHubs.Name = "lblHubs";
             this.lblHubs.Size = new System.Drawing.Size(69, 17);
             this.lblHubs.Text = "Hubs: 0/0/0";
+            this.lblHubs.Click += new System.EventHandler(this.toolStripLabel1_Click);
             // 
             // tabsImgList
             // 
@@ -470,12 +471,12 @@ using System.Net.Sockets;
             {
                 if(WindowState == FormWindowState.Maximized)
                 {
-                    GlobalSettings.HubWindowMaximize = true;
+                    GlobalSettings.MainWindowMaximize = true;
                     GlobalSettings.SaveClientSettings();
                 }
                 else
                 {
-                    GlobalSettings.HubWindowMaximize = false;
+                    GlobalSettings.MainWindowMaximize = false;
                     GlobalSettings.SaveClientSettings();
                 }
             }
@@ -539,6 +540,15 @@ using System.Net.Sockets;
         {
             MessageBox.Show("User: " + Window.MainWindow.HubCountUser + "\r\nReg: " +
                  Window.MainWindow.HubCountReg + "\r\nOp: " + Window.MainWindow.HubCountOp);
+        }
+
+        private void mainFrm_Load(object sender, System.EventArgs e)
+        {
+            foreach(FavoriteHub fav in GlobalSettings.Favorites.Values)
+            {
+                if(fav.AutoConnect)
+                    frmHub.Open(fav.HubAddress, fav.UserNick, fav.UserPass);
+            }
         }
 
         private void mainFrm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace QDC.Parsing
@@ -52,6 +53,24 @@ namespace QDC.Parsing
 			{
 			return false;
 			}
+		}
+
+		// the hub's $Lock answered as its $Key: each byte xor-ed with the one before (the first with the
+		// last two and 5), its nibbles swapped, and the bytes the protocol reserves written as /%DCNnnn%/
+		public static string LockToKey( string lck)
+		{
+			int len = lck.Length;
+			StringBuilder key = new StringBuilder();
+			for(int i = 0; i < len; i++)
+			{
+				int b = (i == 0) ? (lck[0] ^ lck[len - 1] ^ lck[len - 2] ^ 5) : (lck[i] ^ lck[i - 1]);
+				b = ((b << 4) | (b >> 4)) & 0xFF;
+				if(b == 0 || b == 5 || b == 36 || b == 96 || b == 124 || b == 126)
+					key.Append("/%DCN" + b.ToString("000") + "%/");
+				else
+					key.Append((char)b);
+			}
+			return key.ToString();
 		}
 
 		public static string UnescapeXML( string s)
