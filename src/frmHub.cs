@@ -414,7 +414,7 @@ namespace QDC
                 // $To: <me> From: <sender> $<<sender>> <text>
                 int from = cmd.IndexOf(" From: ");
                 int text = cmd.IndexOf('$', from);
-                OpenPM(cmd.Substring(from + 7, text - from - 7)).PMTextBox.AppendText(cmd.Substring(text + 1) + "\n");
+                OpenPM(cmd.Substring(from + 7, text - from - 8)).PMTextBox.AppendText(cmd.Substring(text + 1) + "\n");
                 if (Window.MainWindow.ActiveMdiChild != this)
                     WindowItem.ImageIndex = 1;
             }
@@ -432,7 +432,7 @@ namespace QDC
         private void AddUser(ExtUsrData user)
         {
             ListViewItem old = lvUsers.Items[user.Nick];
-            TabPage page = tabs.TabPages[user.Nick];
+            TabPage page = PMTab(user.Nick);
             ContainerListViewItem item = new ContainerListViewItem(user.Nick);
 
             item.Name = user.Nick;
@@ -476,10 +476,20 @@ namespace QDC
             counted = kind;
         }
 
+        private TabPage PMTab(string who)
+        {
+            for (int i = 1; i < tabs.TabPages.Count; i++)
+            {
+                if (tabs.TabPages[i].Text == who)
+                    return tabs.TabPages[i];
+            }
+            return null;
+        }
+
         // the user's private-message tab, opened when there is none
         private PMTabPage OpenPM(string who)
         {
-            TabPage page = tabs.TabPages[who];
+            TabPage page = PMTab(who);
             if (page == null)
             {
                 PMTabPage pm = new PMTabPage();
@@ -495,7 +505,6 @@ namespace QDC
                     }
                 };
                 page = new TabPage(who);
-                page.Name = who;
                 page.Controls.Add(pm);
                 page.Tag = new BooleanParameterCallback(delegate(bool online)
                 {
@@ -515,7 +524,7 @@ namespace QDC
             if (lvUsers.SelectedItems.Count > 0)
             {
                 OpenPM(lvUsers.SelectedItems[0].Name);
-                tabs.SelectedTab = tabs.TabPages[lvUsers.SelectedItems[0].Name];
+                tabs.SelectedTab = PMTab(lvUsers.SelectedItems[0].Name);
             }
         }
 

@@ -34,7 +34,7 @@ namespace QDC.Tests
             Main = Program.Start();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             foreach (Form child in Main.MdiChildren)
                 child.Close();
