@@ -6,11 +6,12 @@ using Xunit;
 
 namespace QDC.Tests
 {
-    public class HubTests : Gui
+    // a main window beside a stand-in hub of the test's own
+    public abstract class HubGui : Gui
     {
         protected readonly Hub Server = new Hub(0, "op", "reg:pw");
 
-        public HubTests()
+        protected HubGui()
         {
             Server.Start();
             Main.Show();
@@ -26,7 +27,7 @@ namespace QDC.Tests
         {
             frmHub.Open(host + ":" + Server.Port, nick, password);
             frmHub hub = Child<frmHub>(Main);
-            WaitFor(() => Users(hub).Contains(Get<string>(hub, "nick")) || Chat(hub).Contains("***  "));
+            WaitFor(() => Users(hub).Contains(Get<string>(hub, "nick")) || Chat(hub).Contains("*** Connection lost"));
             return hub;
         }
 
@@ -45,6 +46,10 @@ namespace QDC.Tests
             get { return Get<ToolStripStatusLabel>(Main, "lblHubs").Text; }
         }
 
+    }
+
+    public class HubTests : HubGui
+    {
         [Fact]
         public void ConnectToHub_LogsInChatsAndCountsTheHub()
         {

@@ -120,6 +120,18 @@ namespace QDC.Tests
         }
 
         [Fact]
+        public void Parsers_SkipWhatIsNoHub()
+        {
+            frmHublist form = OpenPublicHubs();
+            Call(form, "GenerateOldHubList", "short|line\r\nOne|one.example.invalid|first|7|\r\n");
+            Assert.Equal(new[] { "One" }, Column(form, 0));
+            Assert.Equal("7 Users", Status(form, "lblUsers"));
+            Call(form, "GenerateHubList", "<?xml version=\"1.0\"?><Hublist><Hubs></Hubs></Hublist>");
+            Assert.Empty(Column(form, 0));
+            Assert.Equal("0 Hubs", Status(form, "lblHubs"));
+        }
+
+        [Fact]
         public void ConfigureHublists_AddsRemovesSavesOrCancels()
         {
             GlobalSettings.HublistAddressList.Add("old.example.invalid/hublist.xml");
