@@ -140,7 +140,7 @@ namespace QDC.Tests
             ListBox list = Get<ListBox>(dialog, "lstAddresses");
             Get<TextBox>(dialog, "txtAddress").Text = "  ";
             Get<Button>(dialog, "btnAdd").PerformClick();
-            Assert.Equal(1, list.Items.Count);
+            Assert.Single(list.Items);
             Get<TextBox>(dialog, "txtAddress").Text = "new.example.invalid/hublist.xml.bz2";
             Get<Button>(dialog, "btnAdd").PerformClick();
             list.SelectedIndex = 0;
