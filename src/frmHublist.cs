@@ -572,6 +572,7 @@ namespace QDC
                             SetStatus("The requested file is in an unknown format. - " + strHost);
                         }
                     }
+                    ws.Close();
                 }
                 catch (System.Exception ebase)
                 {

@@ -74,6 +74,7 @@ namespace QDC.Tests
         {
             GlobalSettings.HublistAddressList.Add(url + "hublist.xml");
             GlobalSettings.HublistAddressList.Add(url + "hublist.config");
+            GlobalSettings.HublistAddressList.Add(url + "hublist.xml.bz2");
             frmHublist form = OpenPublicHubs();
             Assert.Equal("Public Hubs", Main.HubList.Items[0].Text);
 
@@ -83,10 +84,14 @@ namespace QDC.Tests
             Assert.Equal("1287 Users", Status(form, "lblUsers"));
             Assert.Equal("Hublist successfully retrieved from http://" + url + "hublist.xml", Status(form, "lblStatus"));
 
-            Get<ComboBox>(form, "cbHubLists").SelectedIndex = 1;
-            Get<Button>(form, "btnRefresh").PerformClick();
-            WaitFor(() => Status(form, "lblStatus").EndsWith("hublist.config"));
-            Assert.Equal(new[] { "1250", "35", "2" }, Column(form, 2));
+            // each fetch from the same server gives its connection back
+            foreach (string file in new[] { "hublist.config", "hublist.xml.bz2" })
+            {
+                Get<ComboBox>(form, "cbHubLists").SelectedItem = url + file;
+                Get<Button>(form, "btnRefresh").PerformClick();
+                WaitFor(() => Status(form, "lblStatus") == "Hublist successfully retrieved from http://" + url + file);
+                Assert.Equal(new[] { "1250", "35", "2" }, Column(form, 2));
+            }
 
             Main.HubList.Items[0].Selected = true;
             Assert.Same(form, Main.ActiveMdiChild);
