@@ -522,10 +522,7 @@ namespace QDC
         private void lvUsers_DoubleClick(object sender, EventArgs e)
         {
             if (lvUsers.SelectedItems.Count > 0)
-            {
-                OpenPM(lvUsers.SelectedItems[0].Name);
-                tabs.SelectedTab = PMTab(lvUsers.SelectedItems[0].Name);
-            }
+                tabs.SelectedTab = (TabPage)OpenPM(lvUsers.SelectedItems[0].Name).Parent;
         }
 
         private void txtInput_KeyDown(object sender, KeyEventArgs e)
