@@ -73,6 +73,7 @@ namespace QDC
                 Window.MainWindow.HubList.Items.Add(fh.WindowItem);
                 fh.MdiParent = Window.MainWindow;
                 fh.Show();
+                fh.Connect();
             }
         }
 
@@ -226,7 +227,6 @@ namespace QDC
             DoColors();
             if (GlobalSettings.HubWindowMaximize)
                 this.WindowState = FormWindowState.Maximized;
-            Connect();
         }
 
         private void frmHub_FormClosed(object sender, FormClosedEventArgs e)

@@ -335,7 +335,7 @@ namespace QDC
             if (lvHubs.InvokeRequired)
             {
                 StringParameterCallback d = new StringParameterCallback(GenerateHubList);
-                this.Invoke(d, new object[] { s });
+                lvHubs.Invoke(d, new object[] { s });
             }
             else
             {
@@ -428,7 +428,7 @@ namespace QDC
             if (lvHubs.InvokeRequired)
             {
                 StringParameterCallback d = new StringParameterCallback(GenerateOldHubList);
-                this.Invoke(d, new object[] { s });
+                lvHubs.Invoke(d, new object[] { s });
             }
             else
             {
