@@ -11,13 +11,14 @@ namespace QDC.Tests
 {
     public class HublistTests : Gui
     {
+        private static readonly Random Ports = new Random();
         private readonly HttpListener server = new HttpListener();
         private readonly string url;
 
         // serves the sample hublists under stubs/ from 127.0.0.1
         public HublistTests()
         {
-            int port = new Random().Next(20000, 60000);
+            int port = Ports.Next(20000, 60000);
             url = "127.0.0.1:" + port + "/";
             server.Prefixes.Add("http://" + url);
             server.Start();
