@@ -58,119 +58,128 @@ namespace QDC
 					reader = new XmlTextReader(Application.StartupPath + "\\Settings\\Settings.xml");
 					reader.XmlResolver = null;
 
-					reader.Read();
-
-					while(reader.Read())
+					try
 					{
-						reader.MoveToElement();
-						if(reader.NodeType == XmlNodeType.Element)
+						reader.Read();
+
+						while(reader.Read())
 						{
 							reader.MoveToElement();
-
-							//client settings
-							if(reader.Name == "DefaultUsername")
+							if(reader.NodeType == XmlNodeType.Element)
 							{
-
-								reader.Read();
 								reader.MoveToElement();
 
-								DefaultUsername = reader.Value;
+								//client settings
+								if(reader.Name == "DefaultUsername")
+								{
+
+									reader.Read();
+									reader.MoveToElement();
+
+									DefaultUsername = reader.Value;
+								}
+								else
+								{
+
+									if(reader.Name == "DefaultDescription")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										DefaultDescription = reader.Value;
+									}
+									//load window state
+									if(reader.Name == "MaximizeMainWindow")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										MainWindowMaximize = Convert.ToBoolean(reader.Value);
+									}
+									if(reader.Name == "MaximizeHubWindow")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										HubWindowMaximize = Convert.ToBoolean(reader.Value);
+									}
+
+
+									//client connection
+									if(reader.Name == "AlternateUsername")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										AlternateUsername = reader.Value;
+									}
+									if(reader.Name == "Connection")
+									{
+
+										reader.Read();
+										reader.MoveToElement();
+
+										Connection = reader.Value;
+									}
+
+									//client colours
+
+									if(reader.Name == "ChatBackgroundColor")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										ChatBackgroundColor = Convert.ToInt32(reader.Value);
+									}
+									if(reader.Name == "UserlistBackgroundColor")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										UserlistBackgroundColor = Convert.ToInt32(reader.Value);
+									}
+									if(reader.Name == "HublistBackgroundColor")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										HublistBackgroundColor = Convert.ToInt32(reader.Value);
+									}
+
+									if(reader.Name == "DefaultListBackgroundColor")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										DefaultListBackgroundColor = Convert.ToInt32(reader.Value);
+									}
+									if(reader.Name == "DefaultListSelectColor")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										DefaultListSelectColor = Convert.ToInt32(reader.Value);
+									}
+
+									if(reader.Name == "DefaultForeColor")
+									{
+										reader.Read();
+										reader.MoveToElement();
+
+										DefaultForeColor = Convert.ToInt32(reader.Value);
+									}
+								}
 							}
-							else
-							{
 
-								if(reader.Name == "DefaultDescription")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									DefaultDescription = reader.Value;
-								}
-								//load window state
-								if(reader.Name == "MaximizeMainWindow")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									MainWindowMaximize = Convert.ToBoolean(reader.Value);
-								}
-								if(reader.Name == "MaximizeHubWindow")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									HubWindowMaximize = Convert.ToBoolean(reader.Value);
-								}
-
-
-								//client connection
-								if(reader.Name == "AlternateUsername")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									AlternateUsername = reader.Value;
-								}
-								if(reader.Name == "Connection")
-								{
-
-									reader.Read();
-									reader.MoveToElement();
-
-									Connection = reader.Value;
-								}
-
-								//client colours
-
-								if(reader.Name == "ChatBackgroundColor")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									ChatBackgroundColor = Convert.ToInt32(reader.Value);
-								}
-								if(reader.Name == "UserlistBackgroundColor")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									UserlistBackgroundColor = Convert.ToInt32(reader.Value);
-								}
-								if(reader.Name == "HublistBackgroundColor")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									HublistBackgroundColor = Convert.ToInt32(reader.Value);
-								}
-
-								if(reader.Name == "DefaultListBackgroundColor")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									DefaultListBackgroundColor = Convert.ToInt32(reader.Value);
-								}
-								if(reader.Name == "DefaultListSelectColor")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									DefaultListSelectColor = Convert.ToInt32(reader.Value);
-								}
-
-								if(reader.Name == "DefaultForeColor")
-								{
-									reader.Read();
-									reader.MoveToElement();
-
-									DefaultForeColor = Convert.ToInt32(reader.Value);
-								}
-							}
 						}
-
 					}
-					reader.Close();
+					catch(Exception)
+					{
+					}
+					finally
+					{
+						reader.Close();
+					}
 
 				}//if file doesn't exists, create it
 				else
@@ -301,10 +310,13 @@ namespace QDC
 								}
 							}
 						}
-						reader.Close();
 					}
 					catch(Exception)
 					{
+					}
+					finally
+					{
+						reader.Close();
 					}
 
 				}//if file doesn't exists, create it
@@ -374,6 +386,7 @@ namespace QDC
 					//create a file on startup, if it isn't already created
 					fs = File.Create(Application.StartupPath + "\\Settings\\HublistAddresses.xml");
 					fs.Close();
+					SaveHublistAddressList();
 				}
 			}//if the directory does'nt exists, create it
 			else
@@ -442,22 +455,31 @@ namespace QDC
 			reader.XmlResolver = null;
 			Favorites.Clear();
 
-			while(reader.Read())
+			try
 			{
-				//each hub is an element of Hubs, its fields are attributes
-				if(reader.NodeType == XmlNodeType.Element && reader.Name == "Hub")
+				while(reader.Read())
 				{
-					hub = new FavoriteHub();
-					hub.HubName = reader.GetAttribute("Name");
-					hub.HubAddress = reader.GetAttribute("Address");
-					hub.HubDescription = reader.GetAttribute("Description");
-					hub.UserNick = reader.GetAttribute("Nick");
-					hub.UserPass = reader.GetAttribute("Password");
-					hub.AutoConnect = Convert.ToBoolean(reader.GetAttribute("AutoConnect"));
-					Favorites[hub.HubName] = hub;
+					//each hub is an element of Hubs, its fields are attributes
+					if(reader.NodeType == XmlNodeType.Element && reader.Name == "Hub")
+					{
+						hub = new FavoriteHub();
+						hub.HubName = reader.GetAttribute("Name");
+						hub.HubAddress = reader.GetAttribute("Address");
+						hub.HubDescription = reader.GetAttribute("Description");
+						hub.UserNick = reader.GetAttribute("Nick");
+						hub.UserPass = reader.GetAttribute("Password");
+						hub.AutoConnect = Convert.ToBoolean(reader.GetAttribute("AutoConnect"));
+						Favorites[hub.HubName] = hub;
+					}
 				}
 			}
-			reader.Close();
+			catch(Exception)
+			{
+			}
+			finally
+			{
+				reader.Close();
+			}
 
 		}//end LoadFavorites
 

@@ -22,6 +22,12 @@ namespace QDC.Tests
             mainFrm again = Program.Start();
             Assert.Equal("tester", GlobalSettings.DefaultUsername);
             again.Dispose();
+
+            // an empty settings file, as an earlier run could leave it, still starts with the defaults
+            File.WriteAllText(Path.Combine(settings, "Settings.xml"), "");
+            again = Program.Start();
+            Assert.Equal("tester", GlobalSettings.DefaultUsername);
+            again.Dispose();
         }
 
         [Fact]
