@@ -385,7 +385,7 @@ namespace QDC
                     tempsdx = s.IndexOf("\"", edx);
 
                     array[2] = s.Substring(edx, tempsdx - edx);
-                    tusers += Convert.ToInt32(array[2]);
+                    tusers += QDC.Parsing.Parsing.IsWholeNumber(array[2]) ? Convert.ToInt32(array[2]) : 0;
 
                     edx = s.IndexOf("Minshare=\"", nPosEntry + 5);
                     edx = edx + 10;
@@ -450,7 +450,7 @@ namespace QDC
                             array[3] = lines[1];
                             array[1] = lines[2];
                             array[2] = lines[3];
-                            tUsers += Convert.ToInt32(array[2]);
+                            tUsers += QDC.Parsing.Parsing.IsWholeNumber(array[2]) ? Convert.ToInt32(array[2]) : 0;
 
                             ContainerListViewItem cListItem = new ContainerListViewItem(array[0]);
                             ContainerListViewSubItem[] cListSubItems = new ContainerListViewSubItem[10];
@@ -492,6 +492,7 @@ namespace QDC
             {
                 GetHubListAddresses();
             }
+            ch.Dispose();
         }
 
         private void GetHubs(object hublist)
@@ -509,6 +510,7 @@ namespace QDC
                 StreamReader sr;
                 System.IO.Stream st = null;
                 BZip2InputStream bz2Stream = null;
+                WebResponse ws = null;
                 HttpWebRequest Web = (HttpWebRequest)WebRequest.Create(new Uri(strHost));
                 Web.AllowAutoRedirect = false;
                 Web.Method = "GET";
@@ -517,7 +519,7 @@ namespace QDC
 
                 try
                 {
-                    WebResponse ws = Web.GetResponse();
+                    ws = Web.GetResponse();
                     st = ws.GetResponseStream();
                     if (st != null)
                     {
@@ -572,11 +574,16 @@ namespace QDC
                             SetStatus("The requested file is in an unknown format. - " + strHost);
                         }
                     }
-                    ws.Close();
                 }
                 catch (System.Exception ebase)
                 {
-                    SetStatus(ebase.Message);
+                    if (!this.IsDisposed)
+                        SetStatus(ebase.Message);
+                }
+                finally
+                {
+                    if (ws != null)
+                        ws.Close();
                 }
             }
 

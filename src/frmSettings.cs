@@ -263,6 +263,7 @@ namespace QDC
             dialog.Color = button.BackColor;
             if (dialog.ShowDialog() == DialogResult.OK)
                 button.BackColor = dialog.Color;
+            dialog.Dispose();
         }
 
         private void btnOK_Click(object sender, EventArgs e)

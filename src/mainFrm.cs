@@ -435,6 +435,7 @@ using System.Net.Sockets;
             frmQuickConnect frm_quickconnect = null;
             frm_quickconnect = new frmQuickConnect();
             frm_quickconnect.ShowDialog();
+            frm_quickconnect.Dispose();
         }
 
         private void mViewFavorites_Click(object sender, System.EventArgs e)
@@ -462,6 +463,7 @@ using System.Net.Sockets;
             frmSettings frm_settings = null;
             frm_settings = new frmSettings();
             frm_settings.ShowDialog();
+            frm_settings.Dispose();
 
         }
 

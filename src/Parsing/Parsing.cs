@@ -33,7 +33,8 @@ namespace QDC.Parsing
 				// remove whitespace
 				temp = Regex.Match(temp,@"\d+").Value;
 
-				port = Int32.Parse(temp);
+				if(!Int32.TryParse(temp, out port))
+					port = -1;
 			}
 			else // no port was specified, so set to -1
 				port = -1;
@@ -77,9 +78,9 @@ namespace QDC.Parsing
 		{
 				s = s.Replace("&lt;", "<");
 				s = s.Replace("&gt;", ">");
-				s = s.Replace("&amp;", "&");
 				s = s.Replace("&apos;", "'");
 				s = s.Replace("&quot;", "\"");
+				s = s.Replace("&amp;", "&");
 				return s;
 		}
 	}

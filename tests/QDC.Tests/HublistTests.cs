@@ -14,8 +14,9 @@ namespace QDC.Tests
         private static readonly Random Ports = new Random();
         private readonly HttpListener server = new HttpListener();
         private readonly string url;
+        private readonly ManualResetEvent slow = new ManualResetEvent(false);
 
-        // serves the sample hublists under stubs/ from 127.0.0.1
+        // serves the sample hublists under stubs/ from 127.0.0.1; those under slow/ once the test lets them go
         public HublistTests()
         {
             int port = Ports.Next(20000, 60000);
@@ -30,7 +31,9 @@ namespace QDC.Tests
                     while (true)
                     {
                         HttpListenerContext context = server.GetContext();
-                        string file = Path.Combine(folder, context.Request.Url.AbsolutePath.TrimStart('/'));
+                        if (context.Request.Url.AbsolutePath.StartsWith("/slow/"))
+                            slow.WaitOne();
+                        string file = Path.Combine(folder, context.Request.Url.AbsolutePath.Replace("/slow/", "/").TrimStart('/'));
                         byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
                         context.Response.StatusCode = File.Exists(file) ? 200 : 404;
                         context.Response.ContentLength64 = body.Length;
@@ -100,6 +103,31 @@ namespace QDC.Tests
             Assert.Empty(Main.HubList.Items);
         }
 
+        [Fact]
+        public void PublicHubs_ClosedWhileItsListDownloads_LeavesTheProgramRunning()
+        {
+            frmHublist form = OpenPublicHubs();
+            Exception error = null;
+            Thread fetch = new Thread(delegate()
+            {
+                try
+                {
+                    Call(form, "GetHubs", url + "slow/hublist.xml");
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            fetch.Start();
+            WaitFor(() => Status(form, "lblStatus").StartsWith("Attempting"));
+            form.Close();
+            slow.Set();
+            WaitFor(() => !fetch.IsAlive);
+            Assert.Null(error);
+            Assert.Empty(Main.HubList.Items);
+        }
+
         [Theory]
         [InlineData("hublist.xml")]
         [InlineData("hublist.xml.bz2")]
@@ -140,6 +168,7 @@ namespace QDC.Tests
         [Fact]
         public void ConfigureHublists_AddsRemovesSavesOrCancels()
         {
+            File.Delete(Path.Combine(Application.StartupPath, "Settings", "HublistAddresses.xml"));
             GlobalSettings.HublistAddressList.Add("old.example.invalid/hublist.xml");
             ConfigureHublists dialog = new ConfigureHublists();
             dialog.Show();
