@@ -342,8 +342,6 @@ namespace QDC
                 lvHubs.Items.Clear();
                 lvHubs.BeginUpdate();
                 int nPosEntry = 0;
-                int nPosDescStart = 0;
-                int nPosDescEnd = 0;
                 int tusers = 0;
 
                 while (true)
@@ -352,67 +350,67 @@ namespace QDC
                     if (nPosEntry <= 0)
                         break;
 
-                    int edx = 0;
-                    int tempsdx = 0;
+                    int start;
+                    int end;
                     string[] array = new string[11];
 
-                    edx = s.IndexOf("Name=\"", nPosEntry + 5);
-                    edx = edx + 6;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Name=\"", nPosEntry + 5);
+                    start = start + 6;
+                    end = s.IndexOf("\"", start);
 
-                    array[0] = QDC.Parsing.Parsing.UnescapeXML(s.Substring(edx, tempsdx - edx));
+                    array[0] = QDC.Parsing.Parsing.UnescapeXML(s.Substring(start, end - start));
 
-                    edx = s.IndexOf("Address=\"", nPosEntry + 5);
-                    edx = edx + 9;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Address=\"", nPosEntry + 5);
+                    start = start + 9;
+                    end = s.IndexOf("\"", start);
 
-                    array[3] = s.Substring(edx, tempsdx - edx);
+                    array[3] = s.Substring(start, end - start);
 
-                    edx = s.IndexOf("Description=\"", nPosEntry + 5);
-                    edx = edx + 13;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Description=\"", nPosEntry + 5);
+                    start = start + 13;
+                    end = s.IndexOf("\"", start);
 
-                    array[1] = QDC.Parsing.Parsing.UnescapeXML(s.Substring(edx, tempsdx - edx));
+                    array[1] = QDC.Parsing.Parsing.UnescapeXML(s.Substring(start, end - start));
 
-                    edx = s.IndexOf("Country=\"", nPosEntry + 5);
-                    edx = edx + 9;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Country=\"", nPosEntry + 5);
+                    start = start + 9;
+                    end = s.IndexOf("\"", start);
 
-                    array[4] = QDC.Parsing.Parsing.UnescapeXML(s.Substring(edx, tempsdx - edx));
+                    array[4] = QDC.Parsing.Parsing.UnescapeXML(s.Substring(start, end - start));
 
-                    edx = s.IndexOf("Users=\"", nPosEntry + 5);
-                    edx = edx + 7;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Users=\"", nPosEntry + 5);
+                    start = start + 7;
+                    end = s.IndexOf("\"", start);
 
-                    array[2] = s.Substring(edx, tempsdx - edx);
+                    array[2] = s.Substring(start, end - start);
                     tusers += QDC.Parsing.Parsing.IsWholeNumber(array[2]) ? Convert.ToInt32(array[2]) : 0;
 
-                    edx = s.IndexOf("Minshare=\"", nPosEntry + 5);
-                    edx = edx + 10;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Minshare=\"", nPosEntry + 5);
+                    start = start + 10;
+                    end = s.IndexOf("\"", start);
 
-                    array[6] = s.Substring(edx, tempsdx - edx);
+                    array[6] = s.Substring(start, end - start);
 
-                    edx = s.IndexOf("Maxhubs=\"", nPosEntry + 5);
-                    edx = edx + 9;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Maxhubs=\"", nPosEntry + 5);
+                    start = start + 9;
+                    end = s.IndexOf("\"", start);
 
-                    array[8] = s.Substring(edx, tempsdx - edx);
+                    array[8] = s.Substring(start, end - start);
 
-                    edx = s.IndexOf("Maxusers=\"", nPosEntry + 5);
-                    edx = edx + 10;
-                    tempsdx = s.IndexOf("\"", edx);
+                    start = s.IndexOf("Maxusers=\"", nPosEntry + 5);
+                    start = start + 10;
+                    end = s.IndexOf("\"", start);
 
-                    array[9] = s.Substring(edx, tempsdx - edx);
+                    array[9] = s.Substring(start, end - start);
 
                     nPosEntry = nPosEntry + 6;
                     ContainerListViewItem item = new ContainerListViewItem(array[0]);
-                    ContainerListViewSubItem[] item2 = new ContainerListViewSubItem[10];
-                    for (int ndx = 0; ndx < item2.Length; ndx++)
+                    ContainerListViewSubItem[] subItems = new ContainerListViewSubItem[10];
+                    for (int ndx = 0; ndx < subItems.Length; ndx++)
                     {
-                        item2[ndx] = new ContainerListViewSubItem(ndx);
-                        item2[ndx].Text = array[ndx + 1];
-                        item.SubItems.Add(item2[ndx]);
+                        subItems[ndx] = new ContainerListViewSubItem(ndx);
+                        subItems[ndx].Text = array[ndx + 1];
+                        item.SubItems.Add(subItems[ndx]);
                     }
                     lvHubs.Items.Add(item);
 
@@ -437,19 +435,19 @@ namespace QDC
                 lvHubs.BeginUpdate();
                 string pat = Regex.Escape("|");
 
-                string[] items = Regex.Split(s, @"\r+\n+");
-                if (items != null)
+                string[] lines = Regex.Split(s, @"\r+\n+");
+                if (lines != null)
                 {
-                    for (int item = 0; item < items.Length; item++)
+                    for (int i = 0; i < lines.Length; i++)
                     {
-                        string[] lines = Regex.Split(items[item], pat);
-                        if (lines.Length >= 4)
+                        string[] fields = Regex.Split(lines[i], pat);
+                        if (fields.Length >= 4)
                         {
                             string[] array = new string[11];
-                            array[0] = lines[0];
-                            array[3] = lines[1];
-                            array[1] = lines[2];
-                            array[2] = lines[3];
+                            array[0] = fields[0];
+                            array[3] = fields[1];
+                            array[1] = fields[2];
+                            array[2] = fields[3];
                             tUsers += QDC.Parsing.Parsing.IsWholeNumber(array[2]) ? Convert.ToInt32(array[2]) : 0;
 
                             ContainerListViewItem cListItem = new ContainerListViewItem(array[0]);

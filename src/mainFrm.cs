@@ -608,12 +608,12 @@ using System.Net.Sockets;
         {
             frmHublist frm_hl = null;
 
-            DotNetLib.Windows.Forms.ContainerListViewItem test = null;
-            test = new DotNetLib.Windows.Forms.ContainerListViewItem("Public Hubs");
-            test.ImageIndex = 2;
+            DotNetLib.Windows.Forms.ContainerListViewItem windowItem = null;
+            windowItem = new DotNetLib.Windows.Forms.ContainerListViewItem("Public Hubs");
+            windowItem.ImageIndex = 2;
             frm_hl = new frmHublist();
-            frm_hl.WindowItem = test;
-            this.HubList.Items.Add(test);
+            frm_hl.WindowItem = windowItem;
+            this.HubList.Items.Add(windowItem);
             frm_hl.MdiParent = this;
             frm_hl.Show();
         }

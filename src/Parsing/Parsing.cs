@@ -9,11 +9,11 @@ namespace QDC.Parsing
 	    public static string GetAddr( string host)
 		{
 			// first try to get its address
-			int semicolon = host.IndexOf(":");
+			int colon = host.IndexOf(":");
 
 			// has port, so extract it
-			if(semicolon > 0)
-				host = host.Substring(0,semicolon);
+			if(colon > 0)
+				host = host.Substring(0,colon);
 			//clearing the white spaces at front and end
 			host = Regex.Replace(host,@"\s+","");
 			return host;
@@ -24,11 +24,11 @@ namespace QDC.Parsing
 			// now let's see if the port is specified
 			string temp = null;
 			int port;
-			int semicolon = host.LastIndexOf(":");
-			if ( semicolon>0 && semicolon<host.Length-1 )
+			int colon = host.LastIndexOf(":");
+			if ( colon>0 && colon<host.Length-1 )
 			{
 				// has port, so extract it
-				temp = host.Substring(semicolon+1);
+				temp = host.Substring(colon+1);
 
 				// remove whitespace
 				temp = Regex.Match(temp,@"\d+").Value;
