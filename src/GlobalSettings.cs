@@ -403,8 +403,6 @@ namespace QDC
 			System.Xml.XmlTextWriter writer = null;
 			System.IO.FileStream fs = null;
 
-			writer = null;
-
 			if(!File.Exists(Application.StartupPath + "\\Settings\\Favorites.xml"))
 			{
 
@@ -448,10 +446,8 @@ namespace QDC
 
 		public static void LoadFavorites()//load saved Favorite Hubs
 		{
-			System.Xml.XmlTextReader reader = null;
 			FavoriteHub hub;
-
-			reader = new XmlTextReader(Application.StartupPath + "\\Settings\\Favorites.xml");
+			System.Xml.XmlTextReader reader = new XmlTextReader(Application.StartupPath + "\\Settings\\Favorites.xml");
 			reader.XmlResolver = null;
 			Favorites.Clear();
 
@@ -485,9 +481,7 @@ namespace QDC
 
 		public static void SaveFavorites()//save Favorite Hubs
 		{
-			System.Xml.XmlTextWriter writer = null;
-
-			writer = new XmlTextWriter(Application.StartupPath + "\\Settings\\Favorites.xml",null);
+			System.Xml.XmlTextWriter writer = new XmlTextWriter(Application.StartupPath + "\\Settings\\Favorites.xml",null);
 			//set formatting and indentation to make look nice
 			writer.Formatting = System.Xml.Formatting.Indented;
 

@@ -495,8 +495,7 @@ namespace QDC
 
         private void GetHubs(object hublist)
         {
-            string strHost = null;
-            strHost = (string)hublist;
+            string strHost = (string)hublist;
             if (strHost != "")
             {
                 if (!strHost.StartsWith("http://"))
@@ -532,7 +531,7 @@ namespace QDC
                                 SetStatus(ex.Message + " - " + strHost);
                                 return;
                             }
-                            sr = new StreamReader((System.IO.Stream)bz2Stream, System.Text.Encoding.Default);
+                            sr = new StreamReader(bz2Stream, System.Text.Encoding.Default);
                             inBuf = sr.ReadToEnd();
                             GenerateHubList(inBuf);
                             SetStatus("Hublist successfully retrieved from " + strHost);
@@ -548,7 +547,7 @@ namespace QDC
                                 SetStatus(ex.Message + " - " + strHost);
                                 return;
                             }
-                            sr = new StreamReader((System.IO.Stream)bz2Stream, System.Text.Encoding.Default);
+                            sr = new StreamReader(bz2Stream, System.Text.Encoding.Default);
                             inBuf = sr.ReadToEnd();
                             GenerateOldHubList(inBuf);
                             SetStatus("Hublist successfully retrieved from " + strHost);
@@ -562,9 +561,9 @@ namespace QDC
                         }
                         else if (strHost.EndsWith(".config"))
                         {
-                            StreamReader sr1 = new StreamReader(st, System.Text.Encoding.Default);
-                            string s = sr1.ReadToEnd();
-                            GenerateOldHubList(s);
+                            sr = new StreamReader(st, System.Text.Encoding.Default);
+                            inBuf = sr.ReadToEnd();
+                            GenerateOldHubList(inBuf);
                             SetStatus("Hublist successfully retrieved from " + strHost);
                         }
                         else
@@ -589,18 +588,9 @@ namespace QDC
 
         public override void DoColors()
         {
-            Color clrBG;
-            Color clrSel;
-            Color clrForecolor;
-
-            clrBG = Color.FromArgb(GlobalSettings.DefaultListBackgroundColor);
-            lvHubs.BackColor = clrBG;
-
-            clrSel = Color.FromArgb(GlobalSettings.DefaultListSelectColor);
-            lvHubs.ItemSelectedColor = clrSel;
-
-            clrForecolor = Color.FromArgb(GlobalSettings.DefaultForeColor);
-            lvHubs.ForeColor = clrForecolor;
+            lvHubs.BackColor = Color.FromArgb(GlobalSettings.DefaultListBackgroundColor);
+            lvHubs.ItemSelectedColor = Color.FromArgb(GlobalSettings.DefaultListSelectColor);
+            lvHubs.ForeColor = Color.FromArgb(GlobalSettings.DefaultForeColor);
         }
 
         private void frmHublist_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)

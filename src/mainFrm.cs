@@ -415,13 +415,10 @@ using System.Net.Sockets;
         {
             int i;
             ClientChildForm fc;
-            Color tempcolor;
 
             this.HubList.BackColor = Color.FromArgb(GlobalSettings.HublistBackgroundColor);
-            tempcolor = Color.FromArgb(GlobalSettings.DefaultListSelectColor);
-            this.HubList.ItemSelectedColor = tempcolor;
-            tempcolor = Color.FromArgb(GlobalSettings.DefaultForeColor);
-            this.HubList.ForeColor = tempcolor;
+            this.HubList.ItemSelectedColor = Color.FromArgb(GlobalSettings.DefaultListSelectColor);
+            this.HubList.ForeColor = Color.FromArgb(GlobalSettings.DefaultForeColor);
 
             for(i = 0; i < this.MdiChildren.Length; i++)
             {
@@ -432,8 +429,7 @@ using System.Net.Sockets;
 
         private void mQuickConnect_Click(object sender, System.EventArgs e)
         {
-            frmQuickConnect frm_quickconnect = null;
-            frm_quickconnect = new frmQuickConnect();
+            frmQuickConnect frm_quickconnect = new frmQuickConnect();
             frm_quickconnect.ShowDialog();
             frm_quickconnect.Dispose();
         }
@@ -460,8 +456,7 @@ using System.Net.Sockets;
 
         private void mSettings_Click(object sender, System.EventArgs e)
         {
-            frmSettings frm_settings = null;
-            frm_settings = new frmSettings();
+            frmSettings frm_settings = new frmSettings();
             frm_settings.ShowDialog();
             frm_settings.Dispose();
 
@@ -506,7 +501,7 @@ using System.Net.Sockets;
                     {
                         fh = (frmHub)this.MdiChildren[i];
                     }
-                    catch(Exception ex)
+                    catch(Exception)
                     {
                         continue;
                     }
@@ -531,7 +526,7 @@ using System.Net.Sockets;
                 fh = (frmHub)this.ActiveMdiChild;
                 fh.Reconnect();
             }
-            catch(Exception ex)
+            catch(Exception)
             {
 
             }
@@ -606,12 +601,9 @@ using System.Net.Sockets;
 
         private void btnHublist_Click(object sender, System.EventArgs e)
         {
-            frmHublist frm_hl = null;
-
-            DotNetLib.Windows.Forms.ContainerListViewItem windowItem = null;
-            windowItem = new DotNetLib.Windows.Forms.ContainerListViewItem("Public Hubs");
+            DotNetLib.Windows.Forms.ContainerListViewItem windowItem = new DotNetLib.Windows.Forms.ContainerListViewItem("Public Hubs");
             windowItem.ImageIndex = 2;
-            frm_hl = new frmHublist();
+            frmHublist frm_hl = new frmHublist();
             frm_hl.WindowItem = windowItem;
             this.HubList.Items.Add(windowItem);
             frm_hl.MdiParent = this;

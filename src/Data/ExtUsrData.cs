@@ -115,8 +115,7 @@ namespace QDC.Data
 		} 
 		public static ExtUsrData Create( string info)
 		{
-			ExtUsrData userdata = null;
-			userdata = new ExtUsrData();
+			ExtUsrData userdata = new ExtUsrData();
 			userdata.ParseMyInfo( info);
 			return userdata; 
 
@@ -132,8 +131,7 @@ namespace QDC.Data
 		#region Byte stream (used to send data through the socket))
 		public override string ToString()
 		{
-			byte[] brtn = null;
-			brtn = new byte[1]; //not sure, there somewhere there should be a bit where u is is ran it
+			byte[] brtn = new byte[1]; //not sure, there somewhere there should be a bit where u is is ran it
 			brtn[0] = (byte)Flag; //the DC++ checks whether the 'u' is 0 or 1 causeing to connection to hang sometim
 			return Nick + " "
 				+ Description 

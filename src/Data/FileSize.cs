@@ -38,7 +38,6 @@ namespace QDC.Data
 					notches++;
 				}
 				
-				output = null;
 				switch( notches ) 
 				{
 					case 0:
@@ -87,7 +86,6 @@ namespace QDC.Data
 				notches++;
 			}
 				
-			output = null;
 			switch( notches ) 
 			{
 				case 0:
@@ -118,13 +116,11 @@ namespace QDC.Data
 
 		public static string CommaSplice(ulong bytes)
 		{
-			string num = null;
 			int numCount;
-			num = bytes.ToString();
+			string num = bytes.ToString();
 			int commaNum = ((num.Length-1)/3);
 			int precommas = ((num.Length-1)%3)+1; 
-			StringBuilder output = null;
-			output = new StringBuilder(num.Length + commaNum);
+			StringBuilder output = new StringBuilder(num.Length + commaNum);
 			output.Append(num.Substring(0,precommas));
 			for (numCount=0;numCount < commaNum;numCount++)
 			{
@@ -138,14 +134,8 @@ namespace QDC.Data
 		{
 			s = Regex.Replace(s,@"[,]","");
 			
-			string num = null;
-			string unit = null;
-
-			num = null;
-			unit = null;
-			
-			num = Regex.Match(s, @"\d+.?\d*").Value;
-			unit = Regex.Match(s, @"[A-Za-z]+").Value;
+			string num = Regex.Match(s, @"\d+.?\d*").Value;
+			string unit = Regex.Match(s, @"[A-Za-z]+").Value;
 
 			if ( (num != null && num.Length == 0) || (unit != null && unit.Length == 0 ) )
 			{
@@ -178,11 +168,8 @@ namespace QDC.Data
 
 		public int CompareTo(object obj) 
 		{
-			FileSize other = null;
-			other = (FileSize)obj;
-			int rtn;
-			rtn = this.bytes.CompareTo(other.bytes);
-			return rtn;
+			FileSize other = (FileSize)obj;
+			return this.bytes.CompareTo(other.bytes);
 		}
 	}
 }

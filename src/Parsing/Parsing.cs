@@ -44,10 +44,9 @@ namespace QDC.Parsing
 
 		public static bool IsWholeNumber(string num)
 		{
-			Regex NotWholeNum = null;
 			if(num.Length > 0)
 			{
-			NotWholeNum = new Regex(@"[^0-9]");
+			Regex NotWholeNum = new Regex(@"[^0-9]");
 			return !NotWholeNum.IsMatch(num);
 			}
 			else
